@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using ArabicSupport;
+
+
+public class SetArabicTextExample : MonoBehaviour {
+	
+	public string text;
+	
+	
+		// Use this for initialization
+	void Start (){
+		
+		// Shows the raw and fixed text together. Both options are off here, unlike the other
+		// examples.
+		gameObject.GetComponent<GUIText>().text = "This sentence (wrong display):\n" + text + 
+						"\n\nWill appear correctly as:\n" + ArabicFixer.Fix(text, false, false) ;
+		
+	}
+	
+}
