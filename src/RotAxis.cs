@@ -1,0 +1,6 @@
+public enum RotAxis
+{
+	AxisX,
+	AxisY,
+	AxisZ
+}
