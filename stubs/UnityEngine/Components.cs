@@ -83,7 +83,7 @@ namespace UnityEngine
 
 		public int particleCount { get { return particles.Count; } }
 		public bool isStopped { get { return !IsAlive(); } }
-		public bool IsAlive() { return emitting || particles.Count > 0; }
+		public bool IsAlive() { return emitting || particles.Count > 0 || (!begun && playOnAwake); }
 		public void Play() { emitting = true; paused = false; elapsed = 0; }
 		public void Stop() { emitting = false; }
 		public void Emit(int count) { particles.AddRange(Enumerable.Repeat(startLifetime, count)); }
