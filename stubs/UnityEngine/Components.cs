@@ -66,7 +66,6 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		bool paused;
 		public void Play() { isPlaying = true; paused = false; }
-		public void Stop() { isPlaying = paused = false; }
 		public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
 		public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
 	}

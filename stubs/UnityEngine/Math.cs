@@ -23,11 +23,8 @@ namespace UnityEngine {
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
 		public static Vector3 up => new Vector3(0f, 1f, 0f);
-		public static Vector3 down => new Vector3(0f, -1f, 0f);
 		public static Vector3 forward => new Vector3(0f, 0f, 1f);
-		public static Vector3 back => new Vector3(0f, 0f, -1f);
 		public static Vector3 right => new Vector3(1f, 0f, 0f);
-		public static Vector3 left => new Vector3(-1f, 0f, 0f);
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public float magnitude => MathF.Sqrt(sqrMagnitude);
@@ -99,26 +96,6 @@ namespace UnityEngine {
 			AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 		public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
 
-		public Vector3 eulerAngles {
-			get {
-				// Rotation matrix elements of R = Ry * Rx * Rz: m12 = -sin(ax), cos(ax) = |(m02, m22)|.
-				float m12 = 2f * (y * z - x * w), m02 = 2f * (x * z + y * w), m22 = 1f - 2f * (x * x + y * y);
-				float cx = MathF.Sqrt(m02 * m02 + m22 * m22), ax, ay, az;
-				if (cx > 5e-4f) {
-					ax = MathF.Atan2(-m12, cx);
-					ay = MathF.Atan2(m02, m22);
-					az = MathF.Atan2(2f * (x * y + z * w), 1f - 2f * (x * x + z * z));
-				} else {
-					// Gimbal lock: fold the Z rotation into Y.
-					ax = m12 < 0f ? MathF.PI / 2f : -MathF.PI / 2f;
-					ay = MathF.Atan2(-2f * (x * z - y * w), 1f - 2f * (y * y + z * z));
-					az = 0f;
-				}
-				return new Vector3(Wrap(ax * Rad2Deg), Wrap(ay * Rad2Deg), Wrap(az * Rad2Deg));
-			}
-		}
-		static float Wrap(float d) { d %= 360f; if (d < 0f) d += 360f; return d >= 360f ? 0f : d; }
-
 		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 up) {
 			Vector3 f = forward.normalized;
@@ -183,13 +160,8 @@ namespace UnityEngine {
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Sin(float f) => MathF.Sin(f);
-		public static float Cos(float f) => MathF.Cos(f);
-		public static float Sqrt(float f) => MathF.Sqrt(f);
 		public static int CeilToInt(float f) => (int)MathF.Ceiling(f);
-		public static int FloorToInt(float f) => (int)MathF.Floor(f);
 		public static int RoundToInt(float f) => (int)MathF.Round(f);
-		public static bool Approximately(float a, float b) =>
-			MathF.Abs(b - a) < MathF.Max(1e-6f * MathF.Max(MathF.Abs(a), MathF.Abs(b)), 1e-38f);
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime) {
 			float dt = Time.deltaTime;
@@ -260,26 +232,12 @@ namespace UnityEngine {
 	public struct Color {
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 		public static Color red => new Color(1f, 0f, 0f, 1f);
-		public static Color white => new Color(1f, 1f, 1f, 1f);
-		public static Color black => new Color(0f, 0f, 0f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 	}
 
 	public struct Bounds {
 		public Vector3 center, size;
 		public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-		public Vector3 extents => size * 0.5f;
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
-		public void Encapsulate(Bounds b) {
-			Vector3 lo = min, hi = max, blo = b.min, bhi = b.max;
-			lo = new Vector3(MathF.Min(lo.x, blo.x), MathF.Min(lo.y, blo.y), MathF.Min(lo.z, blo.z));
-			hi = new Vector3(MathF.Max(hi.x, bhi.x), MathF.Max(hi.y, bhi.y), MathF.Max(hi.z, bhi.z));
-			center = (lo + hi) * 0.5f;
-			size = hi - lo;
-		}
 	}
 
 	public struct Rect {
