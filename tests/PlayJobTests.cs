@@ -119,11 +119,14 @@ public class PlayJobTests : GameTest
 	public void TankAimsAndFiresAndBulletsHurtTheCarUntilTheAlertSounds()
 	{
 		Run("key", "frames 1");
-		GameObject tank = Place("Tank", Car.position + new Vector3(8, 0, 0));
+		GameObject tank = Place("Tank", Car.position + new Vector3(8, 0, 0)), plane = Place("Aircraft", Car.position + new Vector3(-8, 0, 0));
+		float facing = Vector3.Dot(plane.transform.forward, (Car.position - plane.transform.position).normalized);
 		Frames(2);
 		Transform turret = tank.GetComponent<EnemyItem>().mFireBody;
+		Assert.True(tank.transform.position.x < Car.position.x + 8);
 		Assert.True(Vector3.Dot(turret.forward, (Car.position - turret.position).normalized) > 0.95f);
-		Assert.Contains("Bullet(Clone)", Under(Find("_Projectiles")));
+		Assert.True(Vector3.Dot(plane.transform.forward, (Car.position - plane.transform.position).normalized) > facing);
+		Assert.Equal(2, Under(Find("_Projectiles")).Count(n => n == "Bullet(Clone)"));
 		Run("contact Bullet Car");
 		Assert.Equal(0.95f, Blood, 3);
 		Assert.Null(Find("AlertSound"));
