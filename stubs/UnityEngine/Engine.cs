@@ -36,7 +36,14 @@ namespace UnityEngine
 		static void Invoke(MethodInfo m, Object target, object[] args)
 		{
 			try { m.Invoke(target, args); }
-			catch (TargetInvocationException e) { Host.Errors.Add(e.InnerException.ToString()); Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + m.DeclaringType.Name + "." + m.Name + ")"); }
+			catch (TargetInvocationException e) { Report(e.InnerException, " (" + m.DeclaringType.Name + "." + m.Name + ")"); }
+		}
+
+		// A script's exception is logged and the engine goes on, as in the engine.
+		static void Report(Exception e, string where)
+		{
+			Host.Errors.Add(e.ToString());
+			Console.WriteLine(e.GetType().Name + ": " + e.Message + where);
 		}
 
 		static void Call(Behaviour b, string name)
@@ -183,7 +190,7 @@ namespace UnityEngine
 		internal static bool Step(Coroutine c)
 		{
 			try { if (!c.routine.MoveNext()) return false; }
-			catch (Exception e) { Host.Errors.Add(e.ToString()); Console.WriteLine(e.GetType().Name + ": " + e.Message); return false; }
+			catch (Exception e) { Report(e, string.Empty); return false; }
 			c.wakeAt = c.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
 			return true;
 		}
@@ -344,7 +351,11 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static void SetInt(string key, int value) { Data[key] = value; }
 		public static void SetString(string key, string value) { Data[key] = value; }
-		public static void Save() { File.WriteAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"), JsonSerializer.Serialize(Data)); }
+		public static void Save()
+		{
+			string json = JsonSerializer.Serialize(Data);
+			File.WriteAllText(file, json);
+		}
 	}
 }
 
