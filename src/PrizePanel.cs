@@ -146,11 +146,11 @@ public class PrizePanel : MonoBehaviour {
         // draw ("new!").
         if (GameManager.Instance.IsUnLockById(randCharacterId))
         {
-            prizeTxt = "Oh! " + character.name;
+            prizeTxt = "Oh! " + characterPrefabs[randCharacterId].name;
         }
         else
         {
-            prizeTxt = "new! " + character.name;
+            prizeTxt = "new! " + characterPrefabs[randCharacterId].name;
         }
 
         GameManager.Instance.UnLockCharacterById(randCharacterId);

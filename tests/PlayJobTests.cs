@@ -243,8 +243,8 @@ public class PlayJobTests : GameTest
 		Assert.Equal(0, GameManager.Coin);
 		Run("frames 50");
 		string tip = Label("PrizePanelTip");
-		Assert.StartsWith("new! ", tip);
 		Assert.Equal(2, Game.GetUnlockCharacterNum());
+		Assert.Equal("new! " + Game.prizePanel.characters.Single(c => c.id != "001" && Game.IsUnLockById(c.id)).name, tip);
 		Run("click PrizePanel PlayButton", "frames 2");
 		Assert.Contains(Game.mPlayer.GetComponent<MeshRenderer>().material.name, tip);
 		GameOver();
