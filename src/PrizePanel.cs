@@ -245,7 +245,7 @@ public class PrizePanel : MonoBehaviour {
 
     void ShareButton()
     {
-        string appID = "https://play.google.com/store/apps/details?id=com.example.smashytown";
+        string appID = "https://play.google.com/store/apps/details?id=com.meltavik.smashytown";
         SDKManager.Instance.DF_ShareWithPic("Smashy Town! " + prizeTxt, appID, string.Empty);
     }
 
