@@ -48,15 +48,15 @@ public class FadeAudio : MonoBehaviour {
 			return;
 		}
 		
-		// Unscaled time keeps fades running at timeScale 0; the clamp makes the last step land
-		// exactly on targetVolume.
+		// Unscaled time keeps fades running at timeScale 0; the clamp makes the last step end
+		// the fade.
 		duration = Mathf.Min(sourceDuration, duration+Time.unscaledDeltaTime);
 		
 		currentVolume = sourceVolume + ( duration/sourceDuration * deltaVolume );
 		
 		audioSource.volume = currentVolume;
 		
-		if (currentVolume == targetVolume) {
+		if (duration == sourceDuration) {
 			if (fadeType == Audio.FadeTypes.Out) {
 				Destroy(audioSource);
 				Destroy(this);

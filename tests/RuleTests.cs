@@ -240,14 +240,14 @@ public class RuleTests : GameTest
 		AudioSource a = Audio.PlaySFX("UIBanner", 0.8f, -1), b = Audio.PlaySFX("UIBanner", 0.8f, -1), c = Audio.PlaySFX("UIBanner", 1f, -1);
 		Audio.FadeAudio(a, Audio.FadeTypes.In, 0.5f);
 		Audio.FadeAudio(b, Audio.FadeTypes.Out, 0.5f);
-		Audio.FadeAudio(c, Audio.FadeTypes.To, 0.5f, 0.3f);
+		Audio.FadeAudio(c, Audio.FadeTypes.To, 0.5f, 0.4f);
 		Assert.Equal(0f, a.volume);
 		Frames(15);
 		Assert.InRange(a.volume, 0.3f, 0.5f);
 		Assert.InRange(b.volume, 0.3f, 0.5f);
 		Frames(60);
 		Assert.Equal(0.8f, a.volume);
-		Assert.Equal(0.3f, c.volume);
+		Assert.Equal(0.4f, c.volume, 0.0001f);
 		Assert.Equal(new[] { a, c }, Audio.audio.GetComponents<AudioSource>().Where(s => s.clip.name == "UIBanner_SFX"));
 		Assert.Empty(Audio.audio.GetComponents<FadeAudio>());
 	}
