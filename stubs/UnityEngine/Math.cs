@@ -52,7 +52,7 @@ namespace UnityEngine {
 			float angle = MathF.Acos(Mathf.Clamp(Dot(cd, td), -1f, 1f));
 			if (angle <= maxRadiansDelta) return td * mag;
 			Vector3 axis = Cross(cd, td);
-			if (axis.sqrMagnitude < 1e-12f) {
+			if (axis.magnitude <= 1e-5f) {
 				// Opposite directions: any axis perpendicular to current will do.
 				axis = Cross(cd, MathF.Abs(cd.x) < 0.9f ? right : up);
 			}
