@@ -76,7 +76,7 @@ namespace UnityEngine
 		{
 			if (loading || b.owner.isAsset || b.destroyed || b.owner.destroyed) return;
 			if (b.owner.activeInHierarchy && !b.awoken) { b.awoken = true; Call(b, "Awake"); }
-			bool active = b.owner.activeInHierarchy, run = active && b.enabled && !b.destroyed;
+			bool active = b.owner.activeInHierarchy, run = active && b.enabled;
 			if (run != b.running) { b.running = run; Call(b, run ? "OnEnable" : "OnDisable"); }
 			if (!active) routines.RemoveAll(r => r.owner == b);
 		}
