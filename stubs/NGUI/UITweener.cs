@@ -18,7 +18,6 @@ public abstract class UITweener : MonoBehaviour
 		OnUpdate(0f);
 	}
 
-	// Protected (not private) so that a reflective lookup on the derived tween type still finds it.
 	protected void Update()
 	{
 		mFactor = duration > 0f ? Math.Min(1f, mFactor + Time.deltaTime / duration) : 1f;
