@@ -20,12 +20,12 @@ public class NewGamePanel : MonoBehaviour
 			}
 		}
 			
-		int roll = UnityEngine.Random.Range(0,100);
-		if(roll >= priority[0]){
+		int roll = UnityEngine.Random.Range(0,priority[0]+priority[1]+priority[2]);
+		if(roll < priority[0]){
 			obj1.SetActive(true);
 			obj2.SetActive(false);
 			obj3.SetActive(false);
-		} else if(roll >= priority[1]){
+		} else if(roll < priority[0]+priority[1]){
 			obj1.SetActive(false);
 			obj2.SetActive(true);
 			obj3.SetActive(false);

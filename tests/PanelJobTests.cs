@@ -84,7 +84,7 @@ public class PanelJobTests : GameTest
 		Game.ShowNewGame();
 		UnityEngine.Random.InitState(1);
 		Frames(1);
-		Assert.Equal(new[] { false, false, true }, new[] { 1, 2, 3 }.Select(i => Find("NewGame" + i) != null));
+		Assert.Equal(new[] { true, false, false }, new[] { 1, 2, 3 }.Select(i => Find("NewGame" + i) != null));
 		foreach (string b in new[] { "Play1", "Play2", "Play3", "Close" })
 		{
 			Game.ShowNewGame();

@@ -266,12 +266,11 @@ public class RuleTests : GameTest
 		Assert.Null(none.bytesValue);
 	}
 
-	// Seeds 19, 130, 28, 72 roll 65, 64, 35, 34 against the priorities 65,35,0.
+	// Seeds 19, 130, 72 roll 65, 64, 34 against the weights 65,35,0: the third, weighted 0, never shows.
 	[Theory]
-	[InlineData(19, 1)]
-	[InlineData(130, 2)]
-	[InlineData(28, 2)]
-	[InlineData(72, 3)]
+	[InlineData(19, 2)]
+	[InlineData(130, 1)]
+	[InlineData(72, 1)]
 	public void NewGamePanelPicksByPriority(int seed, int shown)
 	{
 		GameManager.GameTimes = 1;
