@@ -134,7 +134,7 @@ public static class Scene
 		Add<EnemyItem>(soldier, e => { e.mFireBody = soldier.transform; e.mFirePoint = new List<Transform>(); e.mBullet = bullet; e.isHuman = true; e.blood = blood; e.myScore = 2; });
 		GameObject aircraft = Model("Aircraft", MeshOf("Aircraft", 4, 1, 4));
 		GameObject planeFire = Obj("FirePoint", aircraft.transform);
-		Add<PlaneItem>(aircraft, p => { p.mFireBody = aircraft.transform; p.mFirePoint = new List<Transform> { planeFire.transform }; p.mBullet = bullet; p.muzzleFlash = muzzle; p.blood = blood; p.mLookAtArea = 12f; p.sourceRateOfFire = 2f; p.rotSpeed = 1.5f; });
+		Add<PlaneItem>(aircraft, p => { p.mFireBody = aircraft.transform; p.mFirePoint = new List<Transform> { planeFire.transform }; p.mBullet = bullet; p.muzzleFlash = muzzle; p.blood = blood; p.mLookAtArea = 12f; p.sourceRateOfFire = 2f; });
 
 		Material[] styles = Enum.GetNames(typeof(GameStyle)).Select(n => new Material { name = n }).ToArray();
 		Func<string, Mesh, string, GameObject> tile = (name, mesh, tag) =>

@@ -69,9 +69,8 @@ public class PlaneItem : Avatar
         // Flattened so the plane only yaws and never climbs or dives.
         relativePos.y = 0;
 
-        // RotateTowards takes radians, so the default 90 gives about 90 radians per second, nearly
-        // instant turning.
-        float step = rotSpeed * Time.deltaTime;
+        // rotSpeed is in degrees per second; RotateTowards takes radians.
+        float step = rotSpeed * Mathf.Deg2Rad * Time.deltaTime;
         Vector3 newDir = Vector3.RotateTowards(transform.forward, relativePos, step, 0);
         Debug.DrawRay(transform.position, newDir, Color.red);
         transform.rotation = Quaternion.LookRotation(newDir);

@@ -126,6 +126,7 @@ public class PlayJobTests : GameTest
 		Assert.True(tank.transform.position.x < Car.position.x + 8);
 		Assert.True(Vector3.Dot(turret.forward, (Car.position - turret.position).normalized) > 0.95f);
 		Assert.True(Vector3.Dot(plane.transform.forward, (Car.position - plane.transform.position).normalized) > facing);
+		Assert.Equal(3f, Quaternion.Angle(Quaternion.identity, plane.transform.rotation), 1);
 		Assert.Equal(2, Under(Find("_Projectiles")).Count(n => n == "Bullet(Clone)"));
 		Run("contact Bullet Car");
 		Assert.Equal(0.95f, Blood, 3);

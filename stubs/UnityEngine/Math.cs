@@ -150,6 +150,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = MathF.PI;
+		public const float Deg2Rad = MathF.PI / 180f;
 		public static float Abs(float f) => MathF.Abs(f);
 		public static int Abs(int i) => System.Math.Abs(i);
 		public static float Min(float a, float b) => a < b ? a : b;
