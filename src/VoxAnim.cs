@@ -16,7 +16,7 @@ public class VoxAnim : MonoBehaviour
         // The base scale is captured once, so the curve multiplies the original height instead of
         // compounding.
         myScale = transform.localScale;
-        if (!randomTime)
+        if (randomTime)
             myTime = Random.value;
     }
 

@@ -180,7 +180,6 @@ public class PanelJobTests : GameTest
 		GameObject burst = UnityEngine.Object.Instantiate(Mine(0).GetComponent<EnemyItem>().blood, Vector3.zero, Quaternion.Euler(0, 90, 0));
 		GameObject coin = UnityEngine.Object.Instantiate(item.mPickUpCoin);
 		GameObject civilian = Civilians.Create(item.mCivilian, Vector3.zero);
-		civilian.GetComponent<VoxAnim>().randomTime = true;
 		Frames(30);
 		Assert.True(Vector3.Distance(new Vector3(2, 0, 0), burst.GetComponentsInChildren<BlastScript>()[0].transform.position) < 1e-3f);
 		Assert.Equal(1.2f, civilian.transform.localScale.y, 3);
