@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Runs in the editor too, so the motion previews without entering play mode.
+/// Moves only in play mode, so in the editor Start always captures the placed position.
 /// </summary>
 [ExecuteInEditMode]
 public class BlastScript : MonoBehaviour
@@ -40,6 +40,7 @@ public class BlastScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (!Application.isPlaying) return;
         timer = Mathf.Min(this.timeToEndPosition, this.timer + Time.deltaTime);
         float ratio = this.timer / this.timeToEndPosition;
         // Sine ease-out: moves maxOffset along the direction in timeToEndPosition seconds, then

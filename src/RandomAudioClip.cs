@@ -16,7 +16,7 @@ public class RandomAudioClip : MonoBehaviour {
 	}
 	
 	void Start () {
-		if (audioClips == null || audioClips.Length == 0) return;
+		if (audioClips == null || audioClips.Length == 0 || !Application.isPlaying) return;
 		
 		if (playOnAwake) {
 			audioSource.clip = audioClips[Random.Range(0,audioClips.Length)];
@@ -42,9 +42,9 @@ public class RandomAudioClip : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Removing this component also removes its AudioSource.
+	/// Removing this component in play mode also removes its AudioSource.
 	/// </summary>
 	void OnDestroy () {
-		Destroy(audioSource);
+		if (Application.isPlaying) Destroy(audioSource);
 	}
 }

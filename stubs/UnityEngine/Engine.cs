@@ -307,6 +307,8 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int targetFrameRate;
+		/// <summary>The host only plays; there is no edit mode.</summary>
+		public static bool isPlaying => true;
 		/// <summary>GAME_DATA_PATH when set, else a folder in the user's local data.</summary>
 		public static string persistentDataPath
 		{
